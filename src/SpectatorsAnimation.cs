@@ -29,6 +29,7 @@ public class SpectatorsAnimation : MonoBehaviour
 			yield return new WaitForSeconds(10f);
 
 			i = 3;
+			yield return new WaitForSeconds(10f);
 
 	    }
     }
