@@ -83,7 +83,7 @@ public class GameScene
 	}
 
 	/// <summary>
-	/// A template for copies: it is kept out of the scene.
+	/// An object kept out of the scene: a template for copies, or what the player runs into.
 	/// </summary>
 	static GameObject Prefab(string name, float height, string tag = "Untagged")
 	{
@@ -156,9 +156,7 @@ public class GameScene
 				break;
 			case "hit 1":
 			case "leave 1":
-				var other = new GameObject(argument) { tag = argument };
-				Host.objects.Remove(other);
-				Host.Collide(player, other, words[0] == "hit");
+				Host.Collide(player, Prefab(argument, 0, argument), words[0] == "hit");
 				break;
 			case "spawn 0":
 				spawner.GetComponent<SpawnObstacles>().ObstacleSpawner();
