@@ -25,6 +25,7 @@ public class SpawnObstacles : MonoBehaviour
 
 	private GameObject temp4;
 	private GameObject temp5;
+	private bool started;	//set once Start has laid the opening coin rows
 
 	void update()
 	{
@@ -133,6 +134,7 @@ public class SpawnObstacles : MonoBehaviour
 
 		// Later calls to generateKey and ObstacleSpawner use this tagged object as the player.
 		player = GameObject.FindGameObjectWithTag("Player");
+		started = true;
        
     }
 
@@ -212,14 +214,17 @@ public class SpawnObstacles : MonoBehaviour
     }
 
 	/// <summary>
-	/// OnEnable runs on every activation, including the first one before Start, and lays the same
-	/// six coin rows as Start around the current player z.
+	/// OnEnable runs on every activation, including the first one before Start. On that first one it
+	/// only finds the player, as Start lays the opening rows; each later one lays the same six coin
+	/// rows as Start around the current player z.
 	/// </summary>
 	private void OnEnable()		//generate coins and obstacles from begining after OnEnable is completed.
 	{
 		// OnEnable runs before Start, so the player is found by tag here. An object tagged
 		// "Player" must exist or the next line throws.
 		player = GameObject.FindGameObjectWithTag("Player");
+		if (!started)
+			return;
 		float playerPosition = player.transform.position.z;
 
 		int randomCoin = UnityEngine.Random.Range(0, Coins.Length);
@@ -297,9 +302,9 @@ public class SpawnObstacles : MonoBehaviour
 
 	}
 	/// <summary>
-	/// This method has no timer of its own and spawns only when called. Each call adds Time.time to
-	/// timeElapsed. For example, calls at t=1 and t=2.5 give 3.5, which passes the default interval
-	/// of 3. timeElapsed is never reset, so every call after that spawns.
+	/// This method has no timer of its own and spawns only when called, and only when more than
+	/// spawnInterval seconds have passed since its last spawn (or since the start, for the first).
+	/// timeElapsed holds the time of that last spawn.
 	/// </summary>
 	public void ObstacleSpawner()		//instantiate new obstacles after interval time
 	{
@@ -307,10 +312,9 @@ public class SpawnObstacles : MonoBehaviour
         
 		float playerPosition = player.transform.position.z;
 
-		timeElapsed += Time.time;
-
-		if(timeElapsed > spawnInterval)
+		if(Time.time - timeElapsed > spawnInterval)
 		{
+			timeElapsed = Time.time;
 
             // Range(1, 4) yields 1, 2 or 3. Values 1 and 2 both place obstacles and 3 places
             // coins, so obstacles come up two times in three.
@@ -323,7 +327,7 @@ public class SpawnObstacles : MonoBehaviour
 				int selectObstacle1 = UnityEngine.Random.Range(0, Obstacles.Length);
 
 				Temp = (GameObject)Instantiate(Obstacles[selectObstacle]);
-				Temp1 = (GameObject)Instantiate(Obstacles[selectObstacle]);
+				Temp1 = (GameObject)Instantiate(Obstacles[selectObstacle1]);
 
 				Vector3 pos = Temp.transform.position;
 				Vector3 pos1 = Temp1.transform.position;
@@ -365,6 +369,8 @@ public class SpawnObstacles : MonoBehaviour
 					Temp1.transform.position = new Vector3(3.81f, pos1.y, pos1.z + playerPosition + spawnDistance);
 				}
 
+				if (selectObstaclesLane < 3f)
+					Destroy(Temp1);	//one obstacle only: the second copy is not placed
 
 
             }
@@ -376,7 +382,7 @@ public class SpawnObstacles : MonoBehaviour
 				int selectObstacle1 = UnityEngine.Random.Range(0, Obstacles.Length);
 
 				Temp = (GameObject)Instantiate(Obstacles[selectObstacle]);
-				Temp1 = (GameObject)Instantiate(Obstacles[selectObstacle]);
+				Temp1 = (GameObject)Instantiate(Obstacles[selectObstacle1]);
 
 				Vector3 pos = Temp.transform.position;
 				Vector3 pos1 = Temp1.transform.position;
@@ -417,6 +423,8 @@ public class SpawnObstacles : MonoBehaviour
 					Temp1.transform.position = new Vector3(3.81f, pos1.y, pos1.z + playerPosition + spawnDistance);
 				}
 
+				if (selectObstaclesLane < 3f)
+					Destroy(Temp1);	//one obstacle only: the second copy is not placed
 
             }
 

@@ -84,8 +84,7 @@ public class GameTests
 	{
 		var scene = new GameScene(false);
 		scene.Wait(frame);
-		var rows = OpeningRows(0);
-		Assert.Equal(rows.Concat(rows).OrderBy(p => p), Positions(Clones("Coin", "BigCoin")));
+		Assert.Equal(OpeningRows(0), Positions(Clones("Coin", "BigCoin")));
 
 		scene.Wait(2);
 		var before = Clones("Coin", "BigCoin");
@@ -140,25 +139,26 @@ public class GameTests
 		scene.Wait(0.5f);
 		scene.Run("spawn");
 		Assert.Empty(Clones("Barrier", "Car"));
-		Assert.Equal(60, Clones("Coin", "BigCoin").Count);
+		Assert.Equal(30, Clones("Coin", "BigCoin").Count);
 
-		scene.Wait(0.5f);
-		float playerZ = scene.player.transform.position.z;
 		bool obstacles = false, coins = false;
-		for (int i = 0; i < 100; i++)
+		for (int i = 0; i < 30; i++)
 		{
+			// Each spawn is more than the 3 s interval after the one before; a second call at once
+			// adds nothing.
+			scene.Wait(3.1f);
+			float playerZ = scene.player.transform.position.z;
 			var before = Host.objects.ToList();
+			scene.Run("spawn");
 			scene.Run("spawn");
 			var added = Host.objects.Except(before).ToList();
 			if (added.All(o => o.tag == "obstacles"))
 			{
 				obstacles = true;
-				Assert.Equal(2, added.Count);
-				var placed = added.Where(o => o.transform.position.z != 0).ToList();
-				Assert.InRange(placed.Count, 1, 2);
-				Assert.All(placed, o => Assert.Equal(playerZ + 10, o.transform.position.z, 3));
-				Assert.Subset(keyLanes.ToHashSet(), placed.Select(o => o.transform.position.x).ToHashSet());
-				Assert.Equal(placed.Count, placed.Select(o => o.transform.position.x).Distinct().Count());
+				Assert.InRange(added.Count, 1, 2);
+				Assert.All(added, o => Assert.Equal(playerZ + 10, o.transform.position.z, 3));
+				Assert.Subset(keyLanes.ToHashSet(), added.Select(o => o.transform.position.x).ToHashSet());
+				Assert.Equal(added.Count, added.Select(o => o.transform.position.x).Distinct().Count());
 			}
 			else
 			{

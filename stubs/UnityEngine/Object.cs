@@ -32,6 +32,15 @@ namespace UnityEngine
 			copy.transform.position = position;
 			return copy;
 		}
+
+		/// <summary>
+		/// Takes the object out of the scene.
+		/// </summary>
+		public static void Destroy(Object obj)
+		{
+			if (obj is GameObject gameObject)
+				Host.objects.Remove(gameObject);
+		}
 	}
 
 	public class GameObject : Object
