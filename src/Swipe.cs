@@ -42,10 +42,10 @@ public class Swipe : MonoBehaviour
 
 
         startMarker = player.transform.position;
-        // The lerp targets sit 4 units either side of the position at the time InitSwipe is
-        // called.
-        endMarkerLeft = new Vector3(startMarker.x - 4f, startMarker.y, startMarker.z);
-        endMarkerRight = new Vector3(startMarker.x + 4f, startMarker.y, startMarker.z);
+        // The lerp targets sit one 5-unit lane either side of the position at the time InitSwipe is
+        // called, the same lane that MoveLeft and MoveRight set as xPosition.
+        endMarkerLeft = new Vector3(startMarker.x - 5f, startMarker.y, startMarker.z);
+        endMarkerRight = new Vector3(startMarker.x + 5f, startMarker.y, startMarker.z);
 
     }
 
@@ -85,6 +85,7 @@ public class Swipe : MonoBehaviour
         {
             Debug.Log("grounded");
             isGrounded = true;
+            player.GetComponent<Animation>().Play("run");
         }
     }
     public void MoveLeft()
@@ -168,7 +169,7 @@ public class Swipe : MonoBehaviour
             {
                 movePlayerLeft = false;
                 // Snapping to the marker ends the move on the exact lane x.
-                player.transform.position = endMarkerLeft;
+                player.transform.position = new Vector3(endMarkerLeft.x, player.transform.position.y, player.transform.position.z);
             }
             else
             {
@@ -178,12 +179,12 @@ public class Swipe : MonoBehaviour
 
                 // Fraction of journey completed equals current distance divided by total distance.
                 journeyLength = Vector3.Distance(startMarker, endMarkerLeft);
-                // Distance grows at 1 unit per second, so a 4-unit journey reaches a fraction of 1
-                // after 4 s. Lerp clamps any fraction above 1.
+                // Distance grows at 1 unit per second, so a 5-unit journey reaches a fraction of 1
+                // after 5 s. Lerp clamps any fraction above 1.
                 float fracJourney1 = distanceCovered1 / journeyLength;
 
-                // Set our position as a fraction of the distance between the markers.
-                player.transform.position = Vector3.Lerp(startMarker, endMarkerLeft, fracJourney1);
+                // Set our x as a fraction of the distance between the markers; y and z run on.
+                player.transform.position = new Vector3(Vector3.Lerp(startMarker, endMarkerLeft, fracJourney1).x, player.transform.position.y, player.transform.position.z);
             }
 
         }
@@ -192,7 +193,7 @@ public class Swipe : MonoBehaviour
             if (player.transform.position.x >= endMarkerRight.x)
             {
                 movePlayerRight = false;
-                player.transform.position = endMarkerRight;
+                player.transform.position = new Vector3(endMarkerRight.x, player.transform.position.y, player.transform.position.z);
             }
             else
             {
@@ -201,8 +202,8 @@ public class Swipe : MonoBehaviour
                 // Fraction of journey completed equals current distance divided by total distance.
                 journeyLength = Vector3.Distance(startMarker, endMarkerRight);
                 float fracJourney2 = distanceCovered2 / journeyLength;
-                // Set our position as a fraction of the distance between the markers.
-                player.transform.position = Vector3.Lerp(startMarker, endMarkerRight, fracJourney2);
+                // Set our x as a fraction of the distance between the markers; y and z run on.
+                player.transform.position = new Vector3(Vector3.Lerp(startMarker, endMarkerRight, fracJourney2).x, player.transform.position.y, player.transform.position.z);
             }
 
         }

@@ -219,10 +219,12 @@ public class GameTests
 		scene.Run("swipe up");
 		Assert.Equal("jump_pose", scene.player.GetComponent<Animation>().playing);
 		Assert.Equal(0, x(), 3);
+		scene.Run("leave patch");
+		Assert.Equal("run", scene.player.GetComponent<Animation>().playing);
 	}
 
 	[Fact]
-	public void LaneButtonsCarryThePlayerToTheMarkerFourUnitsAway()
+	public void LaneButtonsCarryThePlayerOneLaneOverWhileItRuns()
 	{
 		foreach (var (button, side) in new[] { ("left", -1), ("right", 1) })
 		{
@@ -232,10 +234,13 @@ public class GameTests
 			scene.Run("click " + button);
 			scene.Wait(2);
 			Assert.Equal(2 * side, scene.player.transform.position.x, 2);
-			while (side * scene.player.transform.position.x < 4)
+			Assert.True(scene.player.transform.position.z > start.z + 19);
+			while (side * scene.player.transform.position.x < 5)
 				scene.Wait(frame);
-			Assert.InRange(Time.time - 1, 3.9f, 4.1f);
-			Assert.Equal(new Vector3(4 * side, start.y, start.z), scene.player.transform.position);
+			Assert.InRange(Time.time - 1, 4.9f, 5.1f);
+			scene.Wait(2);
+			Assert.Equal(5 * side, scene.player.transform.position.x);
+			Assert.Equal(start.y, scene.player.transform.position.y);
 		}
 	}
 
