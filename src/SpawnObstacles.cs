@@ -53,7 +53,7 @@ public class SpawnObstacles : MonoBehaviour
 		for (int a = 0; a < 5; a++)   //loop to spawn row of 5 coins
 		{
 
-			Temp = (GameObject)Instantiate(Coins[randomCoin]);
+			Temp = Instantiate(Coins[randomCoin]);
 			Vector3 pos = Temp.transform.position;
 			coinPath += 10f;
 
@@ -66,7 +66,7 @@ public class SpawnObstacles : MonoBehaviour
 		float coinPath1 = 0;
 		for (int b = 0; b < 5; b++)   //loop to spawn row of 5 coins on another lane.
 		{
-			Temp = (GameObject)Instantiate(Coins[randomCoin]);
+			Temp = Instantiate(Coins[randomCoin]);
 			Vector3 pos = Temp.transform.position;
 			coinPath1 += 10f;
 
@@ -77,7 +77,7 @@ public class SpawnObstacles : MonoBehaviour
 		float coinPath2 = 0;
 		for (int c = 0; c < 5; c++)		//loop to spawn row of 5 coins on another lane.
 		{
-			Temp = (GameObject)Instantiate(Coins[randomCoin]);
+			Temp = Instantiate(Coins[randomCoin]);
 			Vector3 pos = Temp.transform.position;
 			coinPath2 += 10f;
 
@@ -89,7 +89,7 @@ public class SpawnObstacles : MonoBehaviour
 		float coinPath4 = 0;
 		for (int c = 0; c < 5; c++)		//loop to spawn row of 5 coins
 		{
-			Temp = (GameObject)Instantiate(Coins[randomCoin]);
+			Temp = Instantiate(Coins[randomCoin]);
 			Vector3 pos = Temp.transform.position;
 			coinPath4 += 10f;
 
@@ -102,7 +102,7 @@ public class SpawnObstacles : MonoBehaviour
 		float coinPath5 = 0;
 		for (int c = 0; c < 5; c++)
 		{
-			Temp = (GameObject)Instantiate(Coins[randomCoin]);
+			Temp = Instantiate(Coins[randomCoin]);
 			Vector3 pos = Temp.transform.position;
 			coinPath5 += 10f;
 
@@ -116,7 +116,7 @@ public class SpawnObstacles : MonoBehaviour
 		float coinPath6 = 0;
 		for (int c = 0; c < 5; c++)
 		{
-			Temp = (GameObject)Instantiate(Coins[randomCoin]);
+			Temp = Instantiate(Coins[randomCoin]);
 			Vector3 pos = Temp.transform.position;
 			coinPath6 += 10f;
 
@@ -152,7 +152,7 @@ public class SpawnObstacles : MonoBehaviour
 				// z is read at spawn time so the key lands spawnDistance ahead of where the runner
 				// is now, not where it started.
 				float playerPosition1 = player.transform.position.z;
-				temp4 = (GameObject)Instantiate(key);
+				temp4 = Instantiate(key);
 				Vector3 pos2 = temp4.transform.position;
 
 				// The int result is stored as a float. 0, 1 and 2 are exact in float, so the ==
@@ -189,8 +189,7 @@ public class SpawnObstacles : MonoBehaviour
 	public void GenerateNewKey(Vector3 position)
     {
 
-		GameObject key_ = Instantiate(key, new Vector3(position.x, position.y,
-						position.z), Quaternion.identity) as GameObject;
+		GameObject key_ = Instantiate(key, position, Quaternion.identity);
 
 		float selectObstaclesLane = UnityEngine.Random.Range(0, 3);
 		if (selectObstaclesLane == 0f)
@@ -235,7 +234,7 @@ public class SpawnObstacles : MonoBehaviour
 		for (int a = 0; a < 5; a++)
 		{
 
-			Temp = (GameObject)Instantiate(Coins[randomCoin]);
+			Temp = Instantiate(Coins[randomCoin]);
 			Vector3 pos = Temp.transform.position;
 			coinPath += 10f;
 
@@ -246,7 +245,7 @@ public class SpawnObstacles : MonoBehaviour
 		float coinPath1 = 0;
 		for (int b = 0; b < 5; b++)
 		{
-			Temp = (GameObject)Instantiate(Coins[randomCoin]);
+			Temp = Instantiate(Coins[randomCoin]);
 			Vector3 pos = Temp.transform.position;
 			coinPath1 += 10f;
 
@@ -257,7 +256,7 @@ public class SpawnObstacles : MonoBehaviour
 		float coinPath2 = 0;
 		for (int c = 0; c < 5; c++)
 		{
-			Temp = (GameObject)Instantiate(Coins[randomCoin]);
+			Temp = Instantiate(Coins[randomCoin]);
 			Vector3 pos = Temp.transform.position;
 			coinPath2 += 10f;
 
@@ -269,7 +268,7 @@ public class SpawnObstacles : MonoBehaviour
 		float coinPath4 = 0;
 		for (int c = 0; c < 5; c++)
 		{
-			Temp = (GameObject)Instantiate(Coins[randomCoin]);
+			Temp = Instantiate(Coins[randomCoin]);
 			Vector3 pos = Temp.transform.position;
 			coinPath4 += 10f;
 
@@ -280,7 +279,7 @@ public class SpawnObstacles : MonoBehaviour
 		float coinPath5 = 0;
 		for (int c = 0; c < 5; c++)
 		{
-			Temp = (GameObject)Instantiate(Coins[randomCoin]);
+			Temp = Instantiate(Coins[randomCoin]);
 			Vector3 pos = Temp.transform.position;
 			coinPath5 += 10f;
 
@@ -291,7 +290,7 @@ public class SpawnObstacles : MonoBehaviour
 		float coinPath6 = 0;
 		for (int c = 0; c < 5; c++)
 		{
-			Temp = (GameObject)Instantiate(Coins[randomCoin]);
+			Temp = Instantiate(Coins[randomCoin]);
 			Vector3 pos = Temp.transform.position;
 			coinPath6 += 10f;
 
@@ -326,8 +325,8 @@ public class SpawnObstacles : MonoBehaviour
 				int selectObstacle = UnityEngine.Random.Range(0, Obstacles.Length);
 				int selectObstacle1 = UnityEngine.Random.Range(0, Obstacles.Length);
 
-				Temp = (GameObject)Instantiate(Obstacles[selectObstacle]);
-				Temp1 = (GameObject)Instantiate(Obstacles[selectObstacle1]);
+				Temp = Instantiate(Obstacles[selectObstacle]);
+				Temp1 = Instantiate(Obstacles[selectObstacle1]);
 
 				Vector3 pos = Temp.transform.position;
 				Vector3 pos1 = Temp1.transform.position;
@@ -381,8 +380,8 @@ public class SpawnObstacles : MonoBehaviour
                 int selectObstacle = UnityEngine.Random.Range(0, Obstacles.Length);
 				int selectObstacle1 = UnityEngine.Random.Range(0, Obstacles.Length);
 
-				Temp = (GameObject)Instantiate(Obstacles[selectObstacle]);
-				Temp1 = (GameObject)Instantiate(Obstacles[selectObstacle1]);
+				Temp = Instantiate(Obstacles[selectObstacle]);
+				Temp1 = Instantiate(Obstacles[selectObstacle1]);
 
 				Vector3 pos = Temp.transform.position;
 				Vector3 pos1 = Temp1.transform.position;
@@ -445,7 +444,7 @@ public class SpawnObstacles : MonoBehaviour
 					for (int a = 0; a < 5; a++)
 					{
 
-						Temp = (GameObject)Instantiate(Coins[randomCoin]);
+						Temp = Instantiate(Coins[randomCoin]);
 						Vector3 pos = Temp.transform.position;
 						coinPath += 10f;
 
@@ -461,7 +460,7 @@ public class SpawnObstacles : MonoBehaviour
 					for (int a = 0; a < 5; a++)
 					{
 
-						Temp = (GameObject)Instantiate(Coins[randomCoin]);
+						Temp = Instantiate(Coins[randomCoin]);
 						Vector3 pos = Temp.transform.position;
 						coinPath += 10f;
 
@@ -476,7 +475,7 @@ public class SpawnObstacles : MonoBehaviour
 					for (int a = 0; a < 5; a++)
 					{
 
-						Temp = (GameObject)Instantiate(Coins[randomCoin]);
+						Temp = Instantiate(Coins[randomCoin]);
 						Vector3 pos = Temp.transform.position;
 						coinPath += 10f;
 
