@@ -317,8 +317,8 @@ public class SpawnObstacles : MonoBehaviour
 
             // Range(1, 4) yields 1, 2 or 3. Values 1 and 2 both place obstacles and 3 places
             // coins, so obstacles come up two times in three.
-            float obstacleCount = UnityEngine.Random.Range(1, 4); //choosing whether to instantiate car, barrier or coin
-			if (obstacleCount == 1)
+            float spawnKind = UnityEngine.Random.Range(1, 4); //choosing whether to instantiate car, barrier or coin
+			if (spawnKind == 1)
 			{
                 
 
@@ -374,7 +374,7 @@ public class SpawnObstacles : MonoBehaviour
 
             }
 
-            else if (obstacleCount == 2)
+            else if (spawnKind == 2)
             {
                 
                 int selectObstacle = UnityEngine.Random.Range(0, Obstacles.Length);
@@ -427,7 +427,7 @@ public class SpawnObstacles : MonoBehaviour
 
             }
 
-            else if(obstacleCount == 3)
+            else if(spawnKind == 3)
             {
                 //generate random coin from coins array
                 int randomCoin = UnityEngine.Random.Range(0, Coins.Length);

@@ -9,14 +9,14 @@ public class SpectatorsAnimation : MonoBehaviour
 	// Use this for initialization
 	void Start () {
 		
-        StartCoroutine(MainCharacterAnimation());
+        StartCoroutine(AnimationCycle());
 
 	}
 	
     /// <summary>
     /// Each state holds for 10 s, and Update reads i every frame to choose the clip.
     /// </summary>
-    IEnumerator MainCharacterAnimation(){
+    IEnumerator AnimationCycle(){
 	    while(true){
             
 			i = 0;
