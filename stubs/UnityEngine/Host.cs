@@ -61,9 +61,9 @@ namespace UnityEngine
 			Time.deltaTime = seconds;
 			var active = objects.Where(o => o.activeSelf).ToList();
 			var behaviours = active.SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
-			foreach (var behaviour in behaviours.Where(b => !b.started))
+			foreach (var behaviour in behaviours.Where(b => !b.startCalled))
 			{
-				behaviour.started = true;
+				behaviour.startCalled = true;
 				Send(behaviour, "Start");
 			}
 			foreach (var body in active.Select(o => o.GetComponent<Rigidbody>()).Where(b => b != null))

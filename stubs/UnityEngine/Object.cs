@@ -113,7 +113,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		internal bool awoken, started;
+		internal bool awoken, startCalled;
 
 		public void StartCoroutine(IEnumerator routine) => Host.Run(new Coroutine { owner = this, routine = routine });
 
